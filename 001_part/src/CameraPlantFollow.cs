@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Framework.Runtime;
 using UnityEngine;
-using UnityEngine.Diagnostics;
 
 // ReSharper disable once CheckNamespace
 

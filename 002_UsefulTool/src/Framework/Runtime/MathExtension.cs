@@ -13,9 +13,9 @@ namespace Framework.Runtime
 
         public static float DotHalfAngle(this Vector3 thisVector, Vector3 otherVector)
         {
-            // Floating-point error can push the dot product slightly outside -1 to 1, making Acos
-            // return NaN.
-            return Mathf.Acos(Vector3.Dot(thisVector.normalized, otherVector.normalized)) * Mathf.Rad2Deg;
+            // Floating-point error can push the dot product slightly outside -1 to 1, so it is
+            // clamped before Acos, which would return NaN there.
+            return Mathf.Acos(Mathf.Clamp(Vector3.Dot(thisVector.normalized, otherVector.normalized), -1f, 1f)) * Mathf.Rad2Deg;
         }
 
         public static Quaternion RotateTowards(this Quaternion thisRotation, Quaternion otherRotation, float maxDegreesDelta)

@@ -20,8 +20,8 @@ namespace UsefulTool.Timers
                 return;
             }
 
-            // Adding a duplicate time throws. The int passed is the order of insertion, but the
-            // callback receives the position in sorted order instead.
+            // Adding a duplicate time throws. The int stored is the order of insertion, and the
+            // callback receives it.
             timesMileStone.Add(time, timesMileStone.Count);
         }
 
@@ -39,13 +39,17 @@ namespace UsefulTool.Timers
             DateTime startTime = DateTime.Now;
             float goalTime = timesMileStone.Keys[0] * 1000;
 
-            // Busy-waits and never checks cancellation, so Reset does not stop a running milestone
-            // task.
+            // Busy-waits until the last milestone, or until Reset cancels the run.
             while (i < timesMileStone.Count)
             {
+                if (tokenSource.IsCancellationRequested)
+                {
+                    break;
+                }
+
                 if ((DateTime.Now - startTime).TotalMilliseconds >= goalTime)
                 {
-                    onAMileStoneReached?.Invoke(i);
+                    onAMileStoneReached?.Invoke(timesMileStone.Values[i]);
 
                     ++i;
 
