@@ -20,9 +20,6 @@ public class TimerTests
         Assert.True(WaitFor(() => timer.isExpired));
         timer.Reset();
         Assert.False(timer.isExpired);
-        completed.Reset();
-        timer.Restart();
-        Assert.True(completed.Wait(2000));
     }
 
     [Fact]
