@@ -21,6 +21,7 @@ public class Scene {
     public readonly Camera camera;
     public readonly GameObject environment;
     public readonly QuitGame quitButton;
+    public readonly CoreLoopChannel coreLoopChannel;
 
     private readonly List<GameObject> roots = new List<GameObject>();
 
@@ -30,7 +31,7 @@ public class Scene {
         var successTyperChannel = ScriptableObject.CreateInstance<SuccessTyperChannel>();
         var timerChannel = ScriptableObject.CreateInstance<TimerChannel>();
         var scoreChannel = ScriptableObject.CreateInstance<ScoreChannel>();
-        var coreLoopChannel = ScriptableObject.CreateInstance<CoreLoopChannel>();
+        coreLoopChannel = ScriptableObject.CreateInstance<CoreLoopChannel>();
         var plantChannel = ScriptableObject.CreateInstance<PlantGenerationFeedbackChannel>();
         var leftChannel = ScriptableObject.CreateInstance<TextToConvalidateChannel>();
         var rightChannel = ScriptableObject.CreateInstance<TextToConvalidateChannel>();

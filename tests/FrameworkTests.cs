@@ -25,7 +25,7 @@ public class FrameworkTests
 
         root.SetLayerRecursively(5);
         Assert.Equal(5, grandChild.layer);
-        root.SetLayerRecursively((LayerMask)3);
+        root.SetLayerRecursively((LayerMask)(1 << 3));
         Assert.Equal(3, grandChild.layer);
 
         Assert.True(grandChild.IsDescendantOf(root));
@@ -45,6 +45,9 @@ public class FrameworkTests
         var gameObject = new GameObject("Object");
         var camera = gameObject.GetOrAddComponent<Camera>();
         Assert.Same(camera, gameObject.GetOrAddComponent<Camera>());
+        Object.Destroy(camera);
+        Host.RunFrame(0.1f);
+        Assert.False(gameObject.GetOrAddComponent<Camera>() == null);
 
         gameObject.ToggleActive();
         Assert.False(gameObject.activeSelf);

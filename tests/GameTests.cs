@@ -100,7 +100,7 @@ public class GameTests : IDisposable {
         Succeed( 1 );
 
         Assert.Equal( "10.00", scene.clockText.text );
-        Assert.True( new Vector3( 0, 0.75f * ( 0.5f + 1f ), -10 ) == scene.camera.transform.position );
+        Assert.True( new Vector3( 0, 0.5f + 1f, -10 ) == scene.camera.transform.position );
         Assert.Equal( scene.camera.transform, scene.environment.transform.parent );
         Frames( 1 );
         Assert.Equal( "9.88", scene.clockText.text );
@@ -154,6 +154,19 @@ public class GameTests : IDisposable {
         Assert.Contains( "Score: " + days + " DAYS HAVE PASSED", texts );
         Assert.Equal( 2, texts.Count( text => text.StartsWith( "Title" ) || text.StartsWith( "Score" ) ) );
         Assert.DoesNotContain( texts, text => text.StartsWith( "Left phrase" ) || text.StartsWith( "Right phrase" ) || text.StartsWith( "Time left" ) );
+    }
+
+    [Fact]
+    public void ANewGameAfterTheClockRanOutCountsDownAgain()
+    {
+        Play();
+        Frames( 100 );
+
+        scene.coreLoopChannel.TriggerInit();
+        scene.coreLoopChannel.TriggerStart();
+        Frames( 1 );
+
+        Assert.Equal( "9.88", scene.clockText.text );
     }
 
     [Fact]

@@ -51,7 +51,7 @@ public class TimerTests
     }
 
     [Fact]
-    public void ResetStopsAMileStoneTimer()
+    public void RestartRunsAMileStoneTimerAgainAndResetStopsIt()
     {
         var reached = new ConcurrentQueue<int>();
         var timer = new MileStoneTimer { onAMileStoneReached = reached.Enqueue };
@@ -59,11 +59,13 @@ public class TimerTests
         timer.AddMileStone(30f);
         timer.StartNewTimer();
         Assert.True(WaitFor(() => reached.Count == 1));
+        timer.Restart();
+        Assert.True(WaitFor(() => reached.Count == 2));
 
         timer.Reset();
 
         Assert.True(WaitFor(() => !timer.isTimerActive));
-        Assert.Single(reached);
+        Assert.Equal(new[] { 0, 0 }, reached.ToArray());
     }
 
     [Fact]

@@ -56,9 +56,27 @@ public class TweenerTests
     }
 
     [Fact]
-    public void ButtonPlaysBackOnTheNextActivationWithTheReverseEvent()
+    public void ARelativeTargetIsInTheParentsSpace()
     {
-        var tweener = Tweener<TweenerPosition>("BUTTON", LerpType.TIME, ("target", new Vector3(0, 4, 0)));
+        var parent = new GameObject("Parent");
+        parent.transform.position = new Vector3(10, 0, 0);
+        var tweener = Tweener<TweenerPosition>("ONCE", LerpType.TIME, ("target", new Vector3(2, 0, 0)), ("isPositionRelative", true));
+        tweener.transform.parent = parent.transform;
+        tweener.transform.position = new Vector3(11, 0, 0);
+        Frames(1);
+
+        tweener.ActivateMovement();
+        Frames(10);
+
+        Assert.True(new Vector3(12, 0, 0) == tweener.transform.position);
+    }
+
+    [Theory]
+    [InlineData(LerpType.TIME)]
+    [InlineData(LerpType.SPEED)]
+    public void ButtonPlaysBackOnTheNextActivationWithTheReverseEvent(LerpType lerpType)
+    {
+        var tweener = Tweener<TweenerPosition>("BUTTON", lerpType, ("target", new Vector3(0, 4, 0)));
         tweener.ActivateMovement();
         Frames(10);
         Assert.True(new Vector3(0, 4, 0) == tweener.transform.position);
@@ -85,14 +103,20 @@ public class TweenerTests
     }
 
     [Fact]
-    public void RotationAndScaleReachTheirTargets()
+    public void RotationAndScaleGoFromWhereTheyAreToTheirTargets()
     {
         var rotation = Tweener<TweenerRotation>("ONCE", LerpType.TIME, ("target", new Vector3(0, 90, 0)));
         var scale = Tweener<TweenerScale>("ONCE", LerpType.TIME, ("targetScale", new Vector3(3, 3, 3)));
+        Frames(1);
+        rotation.transform.rotation = Quaternion.Euler(new Vector3(0, 45, 0));
+        scale.transform.localScale = new Vector3(2, 2, 2);
         rotation.ActivateMovement();
         scale.ActivateMovement();
 
-        Frames(10);
+        Frames(2);
+        Assert.Equal(22.5f, Quaternion.Angle(rotation.transform.rotation, Quaternion.Euler(new Vector3(0, 90, 0))), 1);
+        Assert.True(new Vector3(2.5f, 2.5f, 2.5f) == scale.transform.localScale);
+        Frames(8);
 
         Assert.True(Quaternion.Euler(new Vector3(0, 90, 0)) == rotation.transform.rotation);
         Assert.True(new Vector3(3, 3, 3) == scale.transform.localScale);
@@ -102,25 +126,29 @@ public class TweenerTests
     public class Fade : TweenerMain
     {
         public Image image;
+        public float target;
 
         void Update()
         {
-            SmoothLerpAlpha(1f, 0f, image, false);
+            SmoothLerpAlpha(1f, target, image, false);
         }
     }
 
-    [Fact]
-    public void SmoothLerpAlphaFadesAnImageForASubclass()
+    [Theory]
+    [InlineData(LerpType.TIME, 0f)]
+    [InlineData(LerpType.SPEED, 0.2f)]
+    public void SmoothLerpAlphaFadesAnImageForASubclass(LerpType lerpType, float target)
     {
-        var fade = Tweener<Fade>("ONCE", LerpType.TIME);
+        var fade = Tweener<Fade>("ONCE", lerpType);
         fade.image = fade.gameObject.AddComponent<Image>();
         fade.image.color = new Color(0.5f, 0.5f, 0.5f, 1f);
+        fade.target = target;
 
         Frames(2);
-        Assert.Equal(0.5f, fade.image.color.a);
+        Assert.Equal(Mathf.Lerp(1f, target, 0.5f), fade.image.color.a);
         Frames(3);
 
-        Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 0f), fade.image.color);
+        Assert.Equal(new Color(0.5f, 0.5f, 0.5f, target), fade.image.color);
         Assert.Equal(1, ends);
     }
 }

@@ -49,11 +49,12 @@ public class TimerClockUI : MonoBehaviour {
 
     private void ResetTest()
     {
+        isFinish = false;
         textMesh.text = ZERO_CLOCK;
     }
 
     /// <summary>
-    /// isFinish is never cleared here, so once the game finishes the countdown stays stopped.
+    /// Once the game finishes the countdown stays stopped until the next game's init clears isFinish.
     /// </summary>
     private void Update()
     {

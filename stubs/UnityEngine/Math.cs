@@ -15,6 +15,12 @@ namespace UnityEngine
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
         public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
         public static float Lerp(float from, float to, float t) => from + (to - from) * Clamp01(t);
+        public static float Log(float value, float newBase) => (float)Math.Log(value, newBase);
+
+        /// <summary>
+        /// Equal within a millionth of the larger value, or within a few float steps near zero.
+        /// </summary>
+        public static bool Approximately(float first, float second) => Math.Abs(first - second) < Math.Max(1e-6f * Math.Max(Math.Abs(first), Math.Abs(second)), 8 * float.Epsilon);
     }
 
     public static class Random

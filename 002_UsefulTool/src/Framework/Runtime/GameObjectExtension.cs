@@ -31,9 +31,8 @@ namespace Framework.Runtime
 
         public static void SetLayerRecursively(this Transform transform, in LayerMask layer)
         {
-            // Implicit conversion takes the mask's raw value, so this is correct only when value
-            // holds a layer index, not a bit mask.
-            transform.gameObject.layer = layer;
+            // The mask holds one bit per layer, so the layer index is the bit's position.
+            transform.gameObject.layer = (int)Mathf.Log((uint)layer.value, 2);
             var _childCount = transform.childCount;
             for (var _i = 0; _i < _childCount; _i++)
             {
@@ -44,9 +43,8 @@ namespace Framework.Runtime
         public static T GetOrAddComponent<T>(this GameObject gameObject) where T : Component
         {
             T _component = gameObject.GetComponent<T>();
-            // A reference-null check bypasses Unity's overloaded null, so a destroyed component
-            // counts as present.
-            if (_component is null)
+            // Unity's overloaded null also counts a destroyed component as missing.
+            if (_component == null)
             {
                 _component = gameObject.AddComponent<T>();
             }

@@ -34,8 +34,11 @@ namespace UsefulTool.Timers
                 return;
             }
 
+            // Active from here, so nothing reads isTimerActive as false before the task begins. The
+            // task always runs, even when Reset comes first, so it is the one that clears the flag.
+            isTimerActive = true;
             tokenSource = new CancellationTokenSource();
-            timer = Task.Run(TimerTask, tokenSource.Token);
+            timer = Task.Run(TimerTask);
         }
 
         public virtual void Reset()
@@ -57,6 +60,14 @@ namespace UsefulTool.Timers
         public virtual void Restart()
         {
             Reset();
+
+            // The cancelled task is waited for, else the new start would be ignored; from inside
+            // the task itself it can't be.
+            if (timer != null && Task.CurrentId != timer.Id)
+            {
+                timer.ContinueWith(_ => { }).Wait();
+            }
+
             StartNewTimer();
         }
 

@@ -119,9 +119,7 @@ namespace UsefulTool.Tweener
                     else
                     {
                         animationTimePosition = 0;
-                        // SPEED mode always raises the forward event, even when the tween is
-                        // reversed.
-                        LerpEndTrigger?.Invoke();
+                        (isReversed ? LerpEndTriggerReverse : LerpEndTrigger)?.Invoke();
                         animationEnded = true;
                     }
 
@@ -177,7 +175,7 @@ namespace UsefulTool.Tweener
                     else
                     {
                         animationTimePosition = 0;
-                        LerpEndTrigger?.Invoke();
+                        (isReversed ? LerpEndTriggerReverse : LerpEndTrigger)?.Invoke();
                         animationEnded = true;
                     }
 
@@ -236,7 +234,7 @@ namespace UsefulTool.Tweener
                     else
                     {
                         animationTimePosition = 0;
-                        LerpEndTrigger?.Invoke();
+                        (isReversed ? LerpEndTriggerReverse : LerpEndTrigger)?.Invoke();
                         animationEnded = true;
                     }
 
@@ -287,9 +285,9 @@ namespace UsefulTool.Tweener
                     break;
 
                 case LerpType.SPEED:
-                    // Exact float comparison: the tween stops only once the eased alpha equals
-                    // target.
-                    if (target != image.color.a)
+                    // Approximate, as the vector comparisons are: the eased alpha may round to a
+                    // value a hair off target.
+                    if (!Mathf.Approximately(target, image.color.a))
                     {
                         if (PlayOnGamePaused) animationTimePosition += Time.unscaledDeltaTime * value;
                         else animationTimePosition += Time.deltaTime * value;
@@ -302,7 +300,7 @@ namespace UsefulTool.Tweener
                         tempColor.a = target;
                         image.color = tempColor;
                         animationTimePosition = 0;
-                        LerpEndTrigger?.Invoke();
+                        (isReversed ? LerpEndTriggerReverse : LerpEndTrigger)?.Invoke();
                         animationEnded = true;
                     }
 

@@ -50,12 +50,12 @@ namespace UsefulTool.Tweener
         void Start()
         {
             UpdatePath();
-            // A relative target is converted once here, through the object's own transform
-            // (position, rotation and scale), not its parent's. A targetTransform overrides it and
-            // is read only once.
-            if (isPositionRelative && targetTransform == null)
+            // A relative target is converted once here, through the parent's transform (position,
+            // rotation and scale); with no parent it is already a world position. A
+            // targetTransform overrides it and is read only once.
+            if (isPositionRelative && targetTransform == null && transform.parent != null)
             {
-                target = transform.TransformPoint(target);
+                target = transform.parent.TransformPoint(target);
             }
             else if (targetTransform != null)
             {

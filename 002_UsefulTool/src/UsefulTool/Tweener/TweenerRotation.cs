@@ -45,8 +45,6 @@ namespace UsefulTool.Tweener
 
         void Start()
         {
-            // The start is captured only here and on UpdatePath calls, not on activation, so a
-            // rerun after the object was rotated elsewhere jumps back to the old start.
             UpdatePath();
         }
 
@@ -141,6 +139,7 @@ namespace UsefulTool.Tweener
             shouldMove = true;
             doOnce = true;
             loopCounter_PingPong = 0;
+            UpdatePath();
         }
 
         /// <summary>
@@ -153,6 +152,7 @@ namespace UsefulTool.Tweener
             loopCounter_PingPong = 0;
             shouldMove = true;
             doOnce = true;
+            UpdatePath();
         }
 
         public void DeactivateMovement()

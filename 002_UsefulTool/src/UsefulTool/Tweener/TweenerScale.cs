@@ -24,8 +24,6 @@ namespace UsefulTool.Tweener
         {
             if (PlayOnEnable)
             {
-                // Can run before Start on the first enable, so the start scale may still be zero
-                // at that point.
                 ActivateMovement();
             }
         }
@@ -125,6 +123,7 @@ namespace UsefulTool.Tweener
             shouldRescale = true;
             doOnce = true;
             loopCounter_PingPong = 0;
+            UpdatePath();
         }
 
         /// <summary>
@@ -137,6 +136,7 @@ namespace UsefulTool.Tweener
             loopCounter_PingPong = 0;
             shouldRescale = true;
             doOnce = true;
+            UpdatePath();
         }
 
         public void DeactivateMovement()
