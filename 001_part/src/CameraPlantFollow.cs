@@ -84,7 +84,8 @@ public class CameraPlantFollow : MonoBehaviour
 	{
 		Vector3 oldPosition = transform.position;
 		
-		// If secondToMoveToLook is zero or negative, the loop never runs and the camera moves there at once.
+		// If secondToMoveToLook is zero or negative, the loop never runs and the camera moves there
+		// at once.
 		for (float timeAccumulation = 0; timeAccumulation < secondToMoveToLook; timeAccumulation += Time.deltaTime)
 		{
 			float t = timeAccumulation / secondToMoveToLook;
