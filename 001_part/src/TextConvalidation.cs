@@ -116,7 +116,7 @@ public class TextConvalidation : MonoBehaviour {
     {
         var stringBuilder = new System.Text.StringBuilder();
         if ( lastIndexFound >= 0 ) {
-            stringBuilder.Append( "<color=#" + ColorUtility.ToHtmlStringRGB( guessedColor ) + ">" + text[ 0..( lastIndexFound + 1 - 0 ) ] + "</color>" );
+            stringBuilder.Append( "<color=#" + ColorUtility.ToHtmlStringRGB( guessedColor ) + ">" + text[ 0..( lastIndexFound + 1 ) ] + "</color>" );
         }
         
         // With index -1 the range starts at 0, so the whole phrase is drawn in toGuessColor. At
