@@ -20,12 +20,12 @@ namespace Framework.Runtime
 
         public static Quaternion RotateTowards(this Quaternion thisRotation, Quaternion otherRotation, float maxDegreesDelta)
         {
-            var _num = Quaternion.Angle(thisRotation, otherRotation);
+            var _angle = Quaternion.Angle(thisRotation, otherRotation);
 
-            if (_num > maxDegreesDelta)
+            if (_angle > maxDegreesDelta)
             {
                 // Example: 90 degrees apart with a 30-degree step slerps a third of the way.
-                var _t = maxDegreesDelta / _num;
+                var _t = maxDegreesDelta / _angle;
 
                 return Quaternion.Slerp(thisRotation, otherRotation, _t);
             }
