@@ -24,7 +24,7 @@ public class TimerClockUI : MonoBehaviour {
     private void OnEnable()
     {
         timerChannel.onSetTimer += SetTimer;
-        coreLoopChannel.onInitGame += ResetTest;
+        coreLoopChannel.onInitGame += ResetClock;
 
         coreLoopChannel.onStartGame += ShowTimer;
         coreLoopChannel.onFinishGame += FinishTimer;
@@ -37,7 +37,7 @@ public class TimerClockUI : MonoBehaviour {
     private void OnDisable()
     {
         timerChannel.onSetTimer -= SetTimer;
-        coreLoopChannel.onInitGame -= ResetTest;
+        coreLoopChannel.onInitGame -= ResetClock;
 
         coreLoopChannel.onStartGame -= ShowTimer;
         coreLoopChannel.onFinishGame -= FinishTimer;
@@ -47,7 +47,7 @@ public class TimerClockUI : MonoBehaviour {
         coreLoopChannel.onResumeFlowPlant -= ResumeTimer;
     }
 
-    private void ResetTest()
+    private void ResetClock()
     {
         isFinish = false;
         textMesh.text = ZERO_CLOCK;
