@@ -54,7 +54,8 @@ public class TimerClockUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// Once the game finishes the countdown stays stopped until the next game's init clears isFinish.
+    /// Once the game finishes the countdown stays stopped until the next game's init clears
+    /// isFinish.
     /// </summary>
     private void Update()
     {
